@@ -2,6 +2,7 @@ using System;
 using System.ServiceModel;
 using BusinessLogic;
 using BusinessLogic.Dto;
+using System.Xml;
 using System.Xml.Linq;
 using System.Xml.Schema;
 using Common;
@@ -54,7 +55,7 @@ namespace Services
                         },
                     true);
 
-                if (error)
+                if (error || doc.Root.GetSchemaInfo().SchemaElement == null)
                 {
                     return result;
                 }
@@ -64,7 +65,7 @@ namespace Services
 
                 return result;
             }
-            catch (Exception)
+            catch (XmlException)
             {
                 return result;
             }
@@ -98,14 +99,14 @@ namespace Services
                     },
                     true);
 
-                if (error)
+                if (error || doc.Root.GetSchemaInfo().SchemaElement == null)
                 {
                     return result;
                 }
 
                 return Facade.Instance.UpdateCustomer(doc);
             }
-            catch (Exception)
+            catch (XmlException)
             {
                 return result;
             }
@@ -141,14 +142,14 @@ namespace Services
                     },
                     true);
 
-                if (error)
+                if (error || doc.Root.GetSchemaInfo().SchemaElement == null)
                 {
                     return result;
                 }
 
                 return Facade.Instance.OrderShipped(doc);
             }
-            catch (Exception)
+            catch (XmlException)
             {
                 return result;
             }

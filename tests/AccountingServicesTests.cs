@@ -62,7 +62,7 @@ namespace Tests
 
         [Theory]
         [InlineData("<Order")]
-        [InlineData("<Order xmlns='urn:soldevo:accounting'><Id>5</Id><CustomerId>5</CustomerId><Total>1</Total><CreditLimit>1</CreditLimit></Order>")]
+        [InlineData("<Order xmlns='urn:soldevo:accounting'/>")]
         public void InvalidDocumentGetsTheDefaultReport(string document)
         {
             Assert.Equal(-1, service.IsStandingValid(document).CustomerId);
