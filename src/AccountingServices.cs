@@ -61,9 +61,7 @@ namespace Services
                 }
 
                 // The facade is reached only after the document has passed the order schema.
-                result =  Facade.Instance.IsStandingValid(doc);
-
-                return result;
+                return Facade.Instance.IsStandingValid(doc);
             }
             catch (XmlException)
             {
